@@ -285,11 +285,6 @@ public class Enemy : MonoBehaviour
       else if (appearToDeadTime < fastTime)        
       {
         evaluation = FeedBackLabel.Evaluate.Quick;
-        GameManger.instance.AddRemainTime(GameManger.instance.Time_Quick);
-      }
-      else
-      {
-        GameManger.instance.AddRemainTime(GameManger.instance.Time_Normal);
       }
 			
 			if (evaluation != FeedBackLabel.Evaluate.Normal && !noShot)
@@ -331,8 +326,7 @@ public class Enemy : MonoBehaviour
 				}
 				
 				
-				// This adds time on top of the Quick or Normal bonus given above, so those kills
-				// are credited twice.
+				// A kill with no shot gains Time_Spike in place of its rating's time.
 				GameManger.instance.AddRemainTime(
 						GameManger.instance.Time_Spike);
 			}
