@@ -32,8 +32,6 @@ namespace UnityEngine
     public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.Numerics / d);
     public static Vector3 operator *(Quaternion r, Vector3 v) => new Vector3(N.Vector3.Transform(v.Numerics, r.q));
-
-    public override string ToString() => $"({x:F1}, {y:F1}, {z:F1})";
   }
 
   public struct Quaternion

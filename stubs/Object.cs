@@ -154,10 +154,8 @@ namespace UnityEngine
     [NonSerialized] internal GameObject owner;
     public GameObject gameObject => owner;
     public Transform transform => owner.transform;
-    public string tag => owner.tag;
     public Rigidbody rigidbody => owner.rigidbody;
     public Collider collider => owner.collider;
-    public bool CompareTag(string tag) => owner.CompareTag(tag);
     public T GetComponent<T>() where T : Component => owner.GetComponent<T>();
     public T[] GetComponents<T>() where T : Component => owner.GetComponents<T>();
     public T GetComponentInChildren<T>() where T : Component => owner.GetComponentInChildren<T>();
