@@ -136,9 +136,8 @@ namespace UnityEngine
 
     public T GetComponentInParent<T>() where T : Component
     {
-      for (var t = transform; t != null; t = t.parent)
-        if (t.GetComponent<T>() != null) return t.GetComponent<T>();
-      return null;
+      T found = GetComponent<T>();
+      return found != null || transform.parent == null ? found : transform.parent.GetComponentInParent<T>();
     }
 
     // Calls the method of that name on each MonoBehaviour of the object.
