@@ -14,8 +14,7 @@ public class CourceRot : MonoBehaviour
   // Update is called once per frame
   void Update()
   {
-    Vector3 euler = cource.transform.rotation.eulerAngles;
-    // Applies the opposite of each Euler angle of cource's rotation in turn.
-    transform.localRotation = Quaternion.Euler(-euler.x, -euler.y, -euler.z);
+    // Applies the inverse of cource's rotation.
+    transform.localRotation = Quaternion.Inverse(cource.transform.rotation);
   }
 }

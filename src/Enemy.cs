@@ -496,7 +496,7 @@ public class Enemy : MonoBehaviour
         Transform playerGroup = GameManger.instance.currentPlayerGroup.transform;
         // The launch direction follows the player group's rotation, so velocityWhenParentDie is
         // relative to the player.
-        rigidbody.AddForce( playerGroup.rotation * velocityWhenParentDie, ForceMode.Acceleration);
+        rigidbody.AddForce( playerGroup.rotation * velocityWhenParentDie, ForceMode.VelocityChange);
 	      collider.enabled = true;
       
       skinRenderer.enabled = true;

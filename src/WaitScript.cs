@@ -13,6 +13,10 @@ public class WaitScript : MonoBehaviour
 		waitList.Add(this);
 	}
 
+	void OnDestroy(){
+		waitList.Remove(this);
+	}
+
 	// Use this for initialization
 	void Start () {
 	    

@@ -22,15 +22,15 @@ namespace UnityEngine
     public Collider collider;
   }
 
-  public enum ForceMode { Acceleration }
+  public enum ForceMode { VelocityChange }
 
   public class Rigidbody : Component
   {
     public Vector3 velocity;
     public bool useGravity;
 
-    // An acceleration acts over one physics step of 0.02 s.
-    public void AddForce(Vector3 force, ForceMode mode) => velocity += force * 0.02f;
+    // A velocity change takes effect at once.
+    public void AddForce(Vector3 force, ForceMode mode) => velocity += force;
   }
 
   public class ParticleSystem : Component

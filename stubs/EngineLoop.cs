@@ -95,6 +95,7 @@ namespace UnityEngine
     {
       gameObject.destroyed = true;
       objects.Remove(gameObject);
+      foreach (var behaviour in gameObject.components.OfType<MonoBehaviour>().Where(b => b.awoken)) Call(behaviour, "OnDestroy");
       gameObject.components.ForEach(c => c.destroyed = true);
       gameObject.transform.children.ForEach(c => Gone(c.gameObject));
     }

@@ -152,7 +152,8 @@ namespace UnityEngine
   {
     [NonSerialized] internal GameObject owner;
     public GameObject gameObject => owner;
-    public Transform transform => owner.transform;
+    // As in Unity, a destroyed component's transform can no longer be reached.
+    public Transform transform => destroyed ? throw new InvalidOperationException("MissingReferenceException: " + GetType().Name) : owner.transform;
     public Rigidbody rigidbody => owner.rigidbody;
     public Collider collider => owner.collider;
     public T GetComponent<T>() where T : Component => owner.GetComponent<T>();

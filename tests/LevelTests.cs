@@ -45,6 +45,9 @@ public class LevelTests : SceneTest
   [Fact]
   public void Level2HasNoTutorialAndRailShowsWaitingWaveThenClears()
   {
+    // The scene is unloaded while its wave still waits, then loaded again.
+    Program.BuildLevel(2);
+    EngineLoop.Clear();
     EnemyGroup wave = Program.BuildLevel(2);
     EngineLoop.Run(1.9f);
     Assert.True(Manager.enableControl);

@@ -27,15 +27,15 @@ public class MotionTests : SceneTest
   }
 
   [Fact]
-  public void CourceRotHoldsTheOppositeOfEachAngle()
+  public void CourceRotCancelsTheCourseRotation()
   {
     var course = new GameObject("Course");
     course.transform.rotation = Quaternion.Euler(10, 20, 30);
-    CourceRot rot = new GameObject("Rot").AddComponent<CourceRot>();
+    CourceRot rot = Program.Child(course, "Rot", 0, 0, 0).AddComponent<CourceRot>();
     rot.cource = course;
     EngineLoop.Step(1.0f / 60);
-    Vector3 expected = Quaternion.Euler(-10, -20, -30) * Vector3.forward;
-    Assert.Equal(0, (rot.transform.forward - expected).magnitude, 3);
+    Assert.Equal(0, (rot.transform.forward - Vector3.forward).magnitude, 3);
+    Assert.Equal(0, (rot.transform.rotation * Vector3.up - Vector3.up).magnitude, 3);
   }
 
   [Fact]
