@@ -265,9 +265,6 @@ public class Enemy : MonoBehaviour
 		private void GenerateStars(Shot shot)
 		{
 			bool noShot = shot == null;
-			
-			float effectSecDelay = 0.5f * transform.localPosition.z;
-			effectSecDelay = 0;
 
 			//エフェクト
 			GameObject eft = ObjectPool.instance.GetGameObject(deadEffect, transform.position, Quaternion.identity);
