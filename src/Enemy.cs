@@ -286,9 +286,9 @@ public class Enemy : MonoBehaviour
 			
 			if (evaluation != FeedBackLabel.Evaluate.Normal && !noShot)
 			{
-				var eft2 = AddFeedbackEffect(evaluation);
+				var feedbackLabel = AddFeedbackEffect(evaluation);
 				if (shot != null){
-					shot.feedbackLabels.Add(eft2);
+					shot.feedbackLabels.Add(feedbackLabel);
         }
 			}
 			
