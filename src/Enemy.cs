@@ -419,14 +419,7 @@ public class Enemy : MonoBehaviour
       {
         var group = transform.parent.GetComponentInParent<EnemyGroup>();
         if (group)
-        {
-          if (group)
-            group.OnEnemyDie();
-          else
-          {
-            MonoBehaviour.print("no group assigned");
-          }
-        }
+          group.OnEnemyDie();
       }
 
       if (forceTogameClear)
